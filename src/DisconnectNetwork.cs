@@ -74,6 +74,19 @@ namespace LockyDisconnectService
         public void Disconnect()
         {
             eventLog1.WriteEntry("disable physical Network interfaces");
+            SetPhysicalNetworkAdapters(false);
+            eventLog1.WriteEntry("LAN IP after disconnect: " + GetLocalIPv4(NetworkInterfaceType.Ethernet).ToString());
+        }
+
+        public void Connect()
+        {
+            eventLog1.WriteEntry("enable physical Network interfaces");
+            SetPhysicalNetworkAdapters(true);
+            eventLog1.WriteEntry("LAN IP after connect: " + GetLocalIPv4(NetworkInterfaceType.Ethernet).ToString());
+        }
+
+        private void SetPhysicalNetworkAdapters(bool enable)
+        {
             System.Management.ManagementObjectSearcher nics  =
             new System.Management.ManagementObjectSearcher("SELECT * FROM Win32_NetworkAdapter WHERE PhysicalAdapter = True");
 
@@ -82,17 +95,16 @@ namespace LockyDisconnectService
                 Object name             = nic.GetPropertyValue("Name");
                 Object networkconnectid = nic.GetPropertyValue("NetConnectionID");
 
-                eventLog1.WriteEntry("Disable "+name+" : "+ networkconnectid.ToString());
+                eventLog1.WriteEntry((enable ? "Enable " : "Disable ")+name+" : "+ networkconnectid.ToString());
                 try
                 {
-                    SetNetworkAdapter(networkconnectid.ToString(),false);
+                    SetNetworkAdapter(networkconnectid.ToString(),enable);
                 }
                 catch(Exception e)
                 {
-                    eventLog1.WriteEntry("exception on Disconnect  : " + e.ToString());
+                    eventLog1.WriteEntry("exception on " + (enable ? "Connect" : "Disconnect") + "  : " + e.ToString());
                 }
             }
-            eventLog1.WriteEntry("LAN IP after disconnect: " + GetLocalIPv4(NetworkInterfaceType.Ethernet).ToString());
         }
 
         public void StopService(string serviceName, int timeoutSeconds = 5)

@@ -36,6 +36,11 @@ namespace LockyDisconnectService
                 DisconnectNetwork dn = new DisconnectNetwork(eventLog1);
                 dn.Disconnect();
             }
+            else if (command == (int)commands.DoConnect)
+            {
+                eventLog1.WriteEntry("received DoConnect command");
+                new DisconnectNetwork(eventLog1).Connect();
+            }
         }
     }
 }
