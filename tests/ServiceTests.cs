@@ -47,10 +47,10 @@ namespace LockyDisconnectService.Tests
             Call(new LockyDisconnectService(), "OnCustomCommand", command);
         }
 
-        string[] Adapters(string state)
+        string[] Adapters(string recordedState)
         {
             return new ManagementObjectSearcher("SELECT * FROM Win32_NetworkAdapter WHERE PhysicalAdapter = True").Get()
-                .Select(nic => nic.GetPropertyValue("NetConnectionID") + " " + state).ToArray();
+                .Select(nic => nic.GetPropertyValue("NetConnectionID") + " " + recordedState).ToArray();
         }
 
         [Fact]
