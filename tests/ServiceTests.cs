@@ -14,7 +14,7 @@ namespace LockyDisconnectService.Tests
     // One class: these tests set the process's environment (event log folder, PATH, netsh's state file).
     public class ServiceTests : IDisposable
     {
-        const BindingFlags Protected = BindingFlags.Instance | BindingFlags.NonPublic;
+        const BindingFlags NonPublic = BindingFlags.Instance | BindingFlags.NonPublic;
         readonly string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         readonly string state;
 
@@ -39,7 +39,7 @@ namespace LockyDisconnectService.Tests
 
         static void Call(object target, string method, params object[] args)
         {
-            target.GetType().GetMethod(method, Protected).Invoke(target, args);
+            target.GetType().GetMethod(method, NonPublic).Invoke(target, args);
         }
 
         void SendCommand(int command)
