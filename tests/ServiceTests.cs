@@ -18,13 +18,17 @@ namespace LockyDisconnectService.Tests
         readonly string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         readonly string state;
 
+        static ServiceTests()
+        {
+            string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs"));
+            Environment.SetEnvironmentVariable("PATH", stubs + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+        }
+
         public ServiceTests()
         {
             state = Path.Combine(Directory.CreateDirectory(dir).FullName, "netsh-state");
             Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + dir);
             Environment.SetEnvironmentVariable("NETSH_STATE", state);
-            string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs"));
-            Environment.SetEnvironmentVariable("PATH", stubs + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
         }
 
         public void Dispose()
@@ -67,8 +71,9 @@ namespace LockyDisconnectService.Tests
         {
             SendCommand(255);
             Assert.Contains("received DoDisconnect command", Log());
-            Assert.NotEmpty(Adapters("DISABLED"));
-            Assert.Equal(Adapters("DISABLED"), File.ReadAllLines(state));
+            string[] disabled = Adapters("DISABLED");
+            Assert.NotEmpty(disabled);
+            Assert.Equal(disabled, File.ReadAllLines(state));
         }
 
         [Fact]
